@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Specialized;
+using CaldeRia.Core.ObjectEntity;
+using Activa.CoolStorage;
+using CaldeRia.Core.Providers;
+
+namespace CaldeRia.Core
+{
+    public sealed class PortletTemplateCache : IRefreshable
+    {
+        private static PortletTemplateCache bag;
+        private HybridDictionary dict;
+        public static PortletTemplateCache Instance
+        {
+            get
+            {
+                if (bag == null)
+                {
+                    bag = new PortletTemplateCache();
+                }
+                return bag;
+            }
+        }
+
+        private PortletTemplateCache()
+        {
+            dict = new HybridDictionary(8, false);
+            Initialize();
+        }
+
+        private void Initialize()
+        {
+            CSList<PortletTemplateObject> templates = PortletTemplateObject.List();
+            foreach (PortletTemplateObject template in templates)
+            {
+                dict[template.CodeName] = template;
+            }
+            if (!dict.Contains("default"))
+            {
+                PortletTemplateObject defaultTemplate = PortletTemplateObject.New();
+                defaultTemplate.CodeName = "default";
+                defaultTemplate.FriendlyName = "Default";
+                defaultTemplate.TemplateFilePath = CaldeRiaConfig.DefaultPortletTemplate;
+                defaultTemplate.TemplateID = Guid.Empty;
+                dict["default"] = defaultTemplate;
+                defaultTemplate.Save();
+            }
+        }
+
+        public PortletTemplateObject this[string key]
+        {
+            get
+            {
+                if (dict.Contains(key))
+                {
+                    return (PortletTemplateObject)dict[key];
+                }
+                return (PortletTemplateObject)dict["default"];
+            }
+        }
+
+        public void Refresh()
+        {
+            bag = null;
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using Activa.CoolStorage;
+using CaldeRia.Core.ObjectEntity;
+using CaldeRia.Core.Providers;
+using System.Web;
+
+namespace CaldeRia.Business.ObjectBusiness
+{
+    public class SiteMapBusiness
+    {
+        private SiteMapBusiness() { }
+
+        /// <summary>
+        /// Instance method, yet the constructor is private, so callers outside this class cannot
+        /// reach it.
+        /// </summary>
+        public void InsertSiteMap(string nodeKey, string parentNodeKey, string title, string description, string url)
+        {
+            SiteMapObject siteMapObj = CSObject<SiteMapObject>.ReadFirst("Url=@Url", "@Url", url);
+
+            // An existing node with the same URL wins; the new values are discarded and no refresh
+            // happens.
+            if (siteMapObj != null)
+            {
+                return;
+            }
+
+            siteMapObj = CSObject<SiteMapObject>.New();
+
+            siteMapObj.Description = description;
+            siteMapObj.NodeKey = nodeKey;
+            siteMapObj.ParentNodeKey = parentNodeKey;
+            siteMapObj.Title = title;
+            siteMapObj.Url = url;
+
+            siteMapObj.Save();
+
+            // Refresh runs only after a save and only if the configured provider implements
+            // IRefreshable.
+            IRefreshable prov = SiteMap.Provider as IRefreshable;
+
+            if (prov != null)
+            {
+                prov.Refresh();
+            }
+        }
+    }
+}
