@@ -6,12 +6,10 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using CaldeRia.Core.UI;
-using CaldeRia.Core.Security;
 using CaldeRia.Core.Authentication;
 using CaldeRia.Core.ObjectBusiness;
 using System.Web.Profile;
 using CaldeRia.Core.ObjectEntity;
-using CaldeRia.Core.DataAccess;
 using Activa.CoolStorage;
 using CaldeRia.Core;
 

@@ -9,7 +9,7 @@ using CaldeRia.WebControls;
 using CaldeRia.Core.ObjectEntity;
 using CaldeRia.Core.UI;
 using CaldeRia.Core.Authentication;
-using CaldeRia.Core.ObjectBusiness;
+using CaldeRia.Business.ObjectBusiness;
 using CaldeRia.Core;
 using Activa.CoolStorage;
 using System.Collections.Generic;

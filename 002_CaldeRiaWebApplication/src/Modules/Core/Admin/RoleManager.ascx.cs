@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using Activa.CoolStorage;
 using CaldeRia.Core.ObjectEntity;
 using System.Web.Security;
-using CaldeRia.Core.Resource.Mangement;
 
 namespace CaldeRia.WebApplication.Modules.Core.Admin
 {
