@@ -52,7 +52,7 @@ namespace CaldeRia.Core.UI
             string url = string.Empty;
             Uri referrer = Request.UrlReferrer;
             if (referrer != null) url = referrer.ToString();
-            Server.Transfer("~/error.aspx?url=" + url, true);
+            Server.Transfer("~/Error.aspx?url=" + url, true);
         }
 
         protected void Navigate(Type type)
@@ -60,7 +60,7 @@ namespace CaldeRia.Core.UI
             Navigate(type, null);
         }
 
-        protected void Navigate(Type type, params string[] querystring)
+        protected internal void Navigate(Type type, params string[] querystring)
         {
             ILayoutPage layout = this.Page as LayoutPage;
             if (layout == null)

@@ -95,6 +95,7 @@ namespace CaldeRia.WebApplication.Core.Admin
                 obj.TemplateFilePath      = oPath.Text;
                 obj.Save();
             }
+            CaldeRia.Core.PortletTemplateCache.Instance.Refresh();
 
             // Rebinding moves the newly installed templates from the not-installed list to the
             // installed list.
@@ -154,6 +155,8 @@ namespace CaldeRia.WebApplication.Core.Admin
                     fileItemList.Add(fi);
                 }
             }
+            notinstalledGridView.DataSource = fileItemList;
+            notinstalledGridView.DataBind();
         }
 
         bool FindTemplate(CSList<PortletTemplateObject> list, string p)
