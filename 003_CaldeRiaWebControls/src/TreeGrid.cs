@@ -553,6 +553,7 @@ namespace CaldeRia.WebControls
                 _rowsArray = new ArrayList();
             }
 
+            Controls.Clear();
             // The table gets a client id only when this control has an explicit ID.
             TreeGridChildTable child = new TreeGridChildTable(String.IsNullOrEmpty(ID) ? null : this.ClientID);
             Controls.Add(child);
