@@ -52,7 +52,7 @@ namespace CaldeRia.Core.UI
             string url = string.Empty;
             Uri referrer = Request.UrlReferrer;
             if (referrer != null) url = referrer.ToString();
-            Server.Transfer("~/Error.aspx?url=" + url, true);
+            Server.Transfer("~/Error.aspx?url=" + HttpUtility.UrlEncode(url), true);
         }
 
         protected void Navigate(Type type)
