@@ -156,9 +156,14 @@ namespace Activa.CoolStorage
             }
         }
 
+        /// <summary>
+        /// Read once: System.Web may later put its own configuration in place of the config file's.
+        /// </summary>
+        private static readonly string connectionString = ConfigurationManager.ConnectionStrings["CoolStorage"].ConnectionString;
+
         private static SqliteConnection Open()
         {
-            SqliteConnection connection = new SqliteConnection(ConfigurationManager.ConnectionStrings["CoolStorage"].ConnectionString);
+            SqliteConnection connection = new SqliteConnection(connectionString);
             connection.Open();
             Command(connection, "PRAGMA foreign_keys = ON", null).ExecuteNonQuery();
             return connection;
