@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="CaldeRia.WebApplication.Modules.Core.Note" %>
+<asp:Label ID="lblNote" runat="server" />
