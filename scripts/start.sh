@@ -1,17 +1,16 @@
 #!/bin/bash
 # Builds the solution and serves the portal on http://127.0.0.1:$PORT/ (fastcgi-mono-server4 behind nginx).
 # PORT (default 8080), WEBROOT (default the repo's web root), NOBUILD=1 skips the build.
-set -e
 REPO=$(cd "$(dirname "$0")/.." && pwd)
 SRC="$REPO/002_CaldeRiaWebApplication/src"
 PORT=${PORT:-8080}
-WEBROOT=$(cd "${WEBROOT:-$SRC}" && pwd)
+WEBROOT=$(cd "${WEBROOT:-$SRC}" && pwd) || exit 1
 FCGI_PORT=$((PORT + 1000))
 
 if [ "$NOBUILD" != "1" ]; then
-    (cd "$REPO" && dotnet build CaldeRia.slnx)
+    (cd "$REPO" && dotnet build CaldeRia.slnx) || exit 1
     if [ "$WEBROOT" != "$SRC" ]; then
-        mkdir -p "$WEBROOT/bin" && cp -r "$SRC/bin/." "$WEBROOT/bin/"
+        mkdir -p "$WEBROOT/bin" && cp -r "$SRC/bin/." "$WEBROOT/bin/" || exit 1
     fi
 fi
 
@@ -20,7 +19,7 @@ if [ ! -f "$DB" ]; then
     cat "$WEBROOT/App_Data/schema.sql" "$WEBROOT/App_Data/seed.sql" | sqlite3 "$DB" || { rm -f "$DB"; exit 1; }
 fi
 
-RUN=$(mktemp -d /tmp/calderia-run.XXXXXX)
+RUN=$(mktemp -d /tmp/calderia-run.XXXXXX) || exit 1
 chmod 755 "$RUN"
 cat > "$RUN/nginx.conf" <<CONF
 worker_processes 1;
@@ -50,9 +49,8 @@ CONF
 
 stop() {
     trap - EXIT INT TERM
-    [ -n "$NGINX_PID" ] && kill "$NGINX_PID" 2>/dev/null
-    [ -n "$MONO_PID" ] && kill "$MONO_PID" 2>/dev/null
-    wait 2>/dev/null
+    kill $NGINX_PID $MONO_PID 2>/dev/null
+    wait
     rm -rf "$RUN"
 }
 trap stop EXIT
