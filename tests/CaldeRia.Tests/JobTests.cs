@@ -196,12 +196,15 @@ namespace CaldeRia.Tests
             Browser browser = Admin(portal);
             browser.Get("CaldeRia_Core_Admin_CreateLayout.portlet.aspx");
             browser.Post("txtLayoutName", "Wide", "txtFriendlyLayoutName", "Wide page", "btnCreate", "Save",
-                "txtLayoutTemplate", "<%@ Control LinePragmas=\"false\" %><asp:PlaceHolder ID=\"MainPane\" runat=\"server\" />");
+                "txtLayoutTemplate", "<div class=\"wide\"><asp:PlaceHolder ID=\"MainPane\" runat=\"server\" /></div>");
             string layout = portal.Query("SELECT LayoutID FROM T_Layouts WHERE LayoutName = 'Wide'");
             browser.Get("CaldeRia_Core_Admin_CreateLayout.portlet.aspx?layoutid=" + layout);
             Assert.Contains("MainPane", browser.Html);
             browser.Post("txtFriendlyLayoutName", "Full width", "btnCreate", "Save");
             Assert.Contains("Full width", browser.Get("CaldeRia_Core_Admin_LayoutManager.portlet.aspx"));
+            browser.Get("CaldeRia_Core_Admin_ChooseLayout.portlet.aspx");
+            browser.Tick(new[] { browser.Box("Full width") }, "txtPageName", "Wide.Page", "txtTitle", "Wide page", "btnNext", "Next");
+            Assert.Contains("<option value=\"MainPane\">", browser.Html);
         }
 
         [Fact]

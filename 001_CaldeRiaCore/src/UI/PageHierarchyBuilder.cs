@@ -227,7 +227,7 @@ namespace CaldeRia.Core.UI
         {
             // The layout markup is parsed as text by ParseControl.
             string layoutPath = PageObject.LayoutObject.LayouTemplate;
-            Control layoutControl = Page.ParseControl(layoutPath);
+            Control layoutControl = ParseLayoutTemplate(Page, layoutPath);
             // Pane names are the top-level controls of the layout, later offered by the edit
             // menus.
             List<string> paneNames = GeneratePaneNameList(layoutControl);
@@ -351,6 +351,19 @@ namespace CaldeRia.Core.UI
                 paneNames.Add(childControl.ClientID);
             }
             return paneNames;
+        }
+
+        /// <summary>
+        /// Parses a layout template; one that does not begin with a directive is parsed behind
+        /// &lt;%@ Control LinePragmas="false" %&gt;, without which Mono's ParseControl cannot compile it.
+        /// </summary>
+        public static Control ParseLayoutTemplate(Page page, string template)
+        {
+            if (!template.TrimStart().StartsWith("<%@"))
+            {
+                template = "<%@ Control LinePragmas=\"false\" %>" + template;
+            }
+            return page.ParseControl(template);
         }
 
         #endregion

@@ -181,7 +181,7 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
 			PageObject pg = CSObject<PageObject, Guid>.Read(EditPageID);
 
 			//解析布局模板，生成pane List
-			Control c = Page.ParseControl(pg.LayoutObject.LayouTemplate);
+			Control c = PageHierarchyBuilder.ParseLayoutTemplate(Page, pg.LayoutObject.LayouTemplate);
 
 			List<string> paneList = PageHierarchyBuilder.GeneratePaneNameList(c);
 
