@@ -27,17 +27,19 @@ namespace CaldeRia.Tests
 
             browser.Post("ddlPortlets", "40000000-0000-0000-0000-000000000004", "ddlPanes", "ContentPane", "btnAdd", "Add");
             browser.Post("ddlPortlets", "40000000-0000-0000-0000-000000000001", "ddlPanes", "ContentPane", "btnAdd", "Add");
-            browser.Post("ddlPortlets", "40000000-0000-0000-0000-000000000005", "ddlPanes", "LeftPane", "btnAdd", "Add");
-            Assert.Equal(page, portal.Query("SELECT PageID FROM T_PortletNavigation WHERE NavigationName = 'CaldeRia_Core_RegisterUser'"));
             string note = "_Title\">Note<", header = "_Title\">Header<";
             string html = browser.Get("CaldeRia_Core_Admin_CreatePage.portlet.aspx?editpageid=" + page);
             Assert.Contains("Please select note", html);
             Assert.True(html.IndexOf(note) < html.LastIndexOf(header));
+            Assert.Equal(-1, html.IndexOf(">Move after</a>", html.LastIndexOf(header)));
 
             html = browser.Click("Move after", note);
             Assert.True(html.IndexOf(note) > html.LastIndexOf(header));
             html = browser.Click("Move to LeftPane", note);
             Assert.True(html.IndexOf(note) < html.LastIndexOf(header));
+            browser.Post("ddlPortlets", "40000000-0000-0000-0000-000000000005", "ddlPanes", "LeftPane", "btnAdd", "Add");
+            Assert.Equal(page, portal.Query("SELECT PageID FROM T_PortletNavigation WHERE NavigationName = 'CaldeRia_Core_RegisterUser'"));
+            // Right after Add, without reloading.
             html = browser.Click("Delete", note);
             Assert.DoesNotContain(note, html);
             Assert.Equal("2", portal.Query("SELECT count(*) FROM T_PagePortlets WHERE PageID = '" + page + "'"));

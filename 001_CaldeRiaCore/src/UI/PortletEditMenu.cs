@@ -47,16 +47,17 @@ namespace CaldeRia.Core.UI
             MenuItem settingItem = new MenuItem("Setting", "", "", "~/CaldeRia_Core_Admin_PortletSetting.portlet.aspx?pageportletid=" + pageportletObject.PagePortletID);
             rootMenu.ChildItems.Add(settingItem);
 
-            if (pageportletObject.InsertOrder > 0)
+            CSList<PagePortletObject> portlets = CSObject<PagePortletObject>.List("PageID=@PageID and PaneName=@PaneName", "@PageID", pageportletObject.PageID
+                , "@PaneName", pageportletObject.PaneName).OrderedBy("InsertOrder");
+            int index = portlets.FindIndex(p => p.PagePortletID.Equals(pageportletObject.PagePortletID));
+            if (index > 0)
             {
                 //add order before
                 MenuItem orderBeforeItem = new MenuItem("Move before", "order:before");
                 rootMenu.ChildItems.Add(orderBeforeItem);
             }
 
-            CSList<PagePortletObject> portlets = CSObject<PagePortletObject>.List("PageID=@PageID and PaneName=@PaneName", "@PageID", pageportletObject.PageID
-                , "@PaneName", pageportletObject.PaneName).OrderedBy("InsertOrder");
-            if (pageportletObject.InsertOrder < (portlets.Count - 1))
+            if (index < (portlets.Count - 1))
             {
                 //add order after
                 MenuItem orderAfterItem = new MenuItem("Move after", "order:after");

@@ -44,9 +44,13 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
 			pagePortlet.PageID = EditPageID;
 			pagePortlet.PortletID = new Guid(ddlPortlets.SelectedValue);
 			pagePortlet.PaneName = ddlPanes.SelectedValue;
+			//排在该pane已有的portlet之后
+			CSList<PagePortletObject> panePortlets = CSObject<PagePortletObject>.List("PageID=@PageID and PaneName=@PaneName", "@PageID", EditPageID
+				, "@PaneName", pagePortlet.PaneName).OrderedBy("InsertOrder");
+			pagePortlet.InsertOrder = panePortlets.Count == 0 ? 0 : panePortlets[panePortlets.Count - 1].InsertOrder + 1;
 			pagePortlet.Save();
 
-			CreateEditPage();//补上刚才添加的portlet
+			Builder.Refresh();//补上刚才添加的portlet，控件编号从头开始
 
 			PortletObject portlet = CSObject<PortletObject, Guid>.Read(pagePortlet.PortletID);
 			Control pc = Builder.LoadPortletControl(portlet);
