@@ -142,9 +142,9 @@ namespace CaldeRia.Core
 
                         ObjectPersisteService.LoadObject(settings, current);
                     }
-                }
 
-                return current;
+                    return current;
+                }
             }
         }
 
@@ -154,9 +154,12 @@ namespace CaldeRia.Core
         /// </summary>
         public void Reset()
         {
-            // Clears the shared instance without taking the lock; the next read of Current reloads
-            // from the database.
-            current = null;
+            // Clears the shared instance under the lock; the next read of Current reloads from the
+            // database.
+            lock (helpobject)
+            {
+                current = null;
+            }
         }
 
         /// <summary>

@@ -9,16 +9,20 @@ namespace CaldeRia.Core
     public sealed class PortletTemplateCache : IRefreshable
     {
         private static PortletTemplateCache bag;
+        private static readonly object syncRoot = new object();
         private HybridDictionary dict;
         public static PortletTemplateCache Instance
         {
             get
             {
-                if (bag == null)
+                lock (syncRoot)
                 {
-                    bag = new PortletTemplateCache();
+                    if (bag == null)
+                    {
+                        bag = new PortletTemplateCache();
+                    }
+                    return bag;
                 }
-                return bag;
             }
         }
 
@@ -61,7 +65,10 @@ namespace CaldeRia.Core
 
         public void Refresh()
         {
-            bag = null;
+            lock (syncRoot)
+            {
+                bag = null;
+            }
         }
     }
 }

@@ -25,7 +25,8 @@ namespace CaldeRia.Core
         {
             get
             {
-                current = HttpContext.Current.Session[datakey] as UserContext;
+                // A local, not the shared field, so a concurrent request cannot swap in its own context.
+                UserContext current = HttpContext.Current.Session[datakey] as UserContext;
                 if (current == null)
                 {
                     current = CreateEmptyUserContext();

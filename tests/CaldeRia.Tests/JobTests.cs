@@ -264,10 +264,12 @@ namespace CaldeRia.Tests
             Browser browser = Admin(portal);
             browser.Get("default.aspx?tabname=Admin.SiteSetting");
             Assert.Contains(">Administrators</option>", browser.Html);
-            browser.Post("SiteName", "My portal", "btnSave", "Save");
-            Assert.Equal("My portal--Home", Title(browser.Get(Home)));
+            browser.Post("SiteName", "My portal", "StyleSheetListString", string.Empty, "btnSave", "Save");
+            string html = browser.Get(Home);
             browser.Get("default.aspx?tabname=Admin.SiteSetting");
-            browser.Post("SiteName", "CaldeRia", "btnSave", "Save");
+            browser.Post("SiteName", "CaldeRia", "StyleSheetListString", "default.css", "btnSave", "Save");
+            Assert.Equal("My portal--Home", Title(html));
+            Assert.Contains("_default.ascx.css", html);
             Assert.Equal("CaldeRia--Home", Title(browser.Get(Home)));
         }
 

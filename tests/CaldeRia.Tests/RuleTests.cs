@@ -195,6 +195,10 @@ namespace CaldeRia.Tests
 
             new ClickableMenu(PagePortletObject.Read(placed[2].PagePortletID)).Click("order:before");
             Assert.Equal(new[] { placed[2].PagePortletID, placed[0].PagePortletID, placed[1].PagePortletID }, order());
+
+            // A stale "Move before" on what is now the first portlet leaves the order as it is.
+            new ClickableMenu(PagePortletObject.Read(placed[2].PagePortletID)).Click("order:before");
+            Assert.Equal(new[] { placed[2].PagePortletID, placed[0].PagePortletID, placed[1].PagePortletID }, order());
         }
 
         [Fact]

@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using CaldeRia.Core.ObjectEntity;
 using Activa.CoolStorage;
 using System.Reflection;
@@ -9,11 +9,11 @@ namespace CaldeRia.Core.Authentication
 {
     public static class DescriptorService
     {
-        static Dictionary<string, Descriptor> dict;
+        static ConcurrentDictionary<string, Descriptor> dict;
 
         static DescriptorService()
         {
-            dict = new Dictionary<string, Descriptor>(8);
+            dict = new ConcurrentDictionary<string, Descriptor>();
         }
 
         /// <summary>

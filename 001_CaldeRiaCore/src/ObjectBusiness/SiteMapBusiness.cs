@@ -23,7 +23,7 @@ namespace CaldeRia.Core.ObjectBusiness
         /// <param name="title"></param>
         /// <param name="description"></param>
         /// <param name="url"></param>
-        public void InsertSiteMap(string nodeKey, string parentNodeKey, string title, string description, string url)
+        public static void InsertSiteMap(string nodeKey, string parentNodeKey, string title, string description, string url)
         {
             // The URL is the uniqueness rule: a second insert with a known URL is ignored
             // silently.

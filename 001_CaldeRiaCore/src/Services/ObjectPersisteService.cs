@@ -61,7 +61,7 @@ namespace CaldeRia.Core.Services
                 {
                 }
 
-                if (prop.Converter.GetPropertiesSupported())
+                if (childValue != null && prop.Converter.GetPropertiesSupported())
                 {
                     PropertyDescriptorCollection childProps = prop.Converter.GetProperties(childValue);
                     LoadObjectValue(childValue, dict, childProps, propFullName);
@@ -72,7 +72,7 @@ namespace CaldeRia.Core.Services
         private static void PersisteObject(PropertyDescriptorCollection props, Dictionary<string, string> result, object valueObject, string path)
         {
             //sort by name
-            props.Sort();
+            props = props.Sort();
 
             foreach (PropertyDescriptor prop in props)
             {
@@ -109,7 +109,7 @@ namespace CaldeRia.Core.Services
                 result[propFullName] = valueString;
 
                 //if the property has child properties then...
-                if (prop.Converter.GetPropertiesSupported())
+                if (value != null && prop.Converter.GetPropertiesSupported())
                 {
                     PropertyDescriptorCollection properties = prop.Converter.GetProperties(value);
                     PersisteObject(properties, result, value, propFullName);

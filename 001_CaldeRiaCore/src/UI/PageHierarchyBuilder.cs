@@ -162,10 +162,8 @@ namespace CaldeRia.Core.UI
         {
             //Add the skin stylesheet first
             string styleSheetString = CaldeRiaSiteSetting.Current.StyleSheetListString;
-            if (string.IsNullOrEmpty(styleSheetString))
-                return;
-
-            string[] stylesheets = styleSheetString.Split('|');
+            // With no site stylesheets the container stylesheets below are still linked.
+            string[] stylesheets = string.IsNullOrEmpty(styleSheetString) ? new string[0] : styleSheetString.Split('|');
             foreach (string stylesheet in stylesheets)
             {
                 HtmlLink link = new HtmlLink();
@@ -389,8 +387,8 @@ namespace CaldeRia.Core.UI
             if (portletControl is System.Web.UI.PartialCachingControl)
             {
                 // An output-cached portlet comes back wrapped; the inner control is unwrapped when
-                // it was created.
-                portletControl = ((System.Web.UI.PartialCachingControl)portletControl).CachedControl;
+                // it was created, else the wrapper itself is placed.
+                portletControl = ((System.Web.UI.PartialCachingControl)portletControl).CachedControl ?? portletControl;
             }
             
             return portletControl;
@@ -572,6 +570,7 @@ namespace CaldeRia.Core.UI
         public void Refresh()
         {
             this._NameIndex = 0;
+            UserControlsInPage.Clear();
             PageObject = CSObject<PageObject, Guid>.Read(PageObject.PageID);
             Container.Controls.Clear();
             InitializePage();

@@ -153,11 +153,11 @@ namespace CaldeRia.Core.UI
 
             if (arg.Equals("after"))
             {
-                portlets.Insert(index + 1, pageportlet);
+                portlets.Insert(Math.Min(index + 1, portlets.Count), pageportlet);
             }
             else
             {
-                portlets.Insert(index - 1, pageportlet);
+                portlets.Insert(Math.Max(index - 1, 0), pageportlet);
             }
 
             //reaarrage the insert orders
