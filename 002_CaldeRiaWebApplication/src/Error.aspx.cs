@@ -21,8 +21,12 @@ namespace CaldeRia.WebApplication
 
         void Error_Load(object sender, EventArgs e)
         {
-            // The "url" query value is where the page sends the browser after the error is shown.
+            // The "url" query value is where the page sends the browser after the error is shown,
+            // when it is a page of this site.
             string url       = Request.QueryString["url"];
+            Uri target;
+            if (!Uri.TryCreate(Request.Url, url, out target) || target.GetLeftPart(UriPartial.Authority) != Request.Url.GetLeftPart(UriPartial.Authority))
+                url = string.Empty;
             Exception error  = Server.GetLastError();
             this.msgLabel.Text = error != null ? error.ToString() : string.Empty;
             string strScript = @"

@@ -346,6 +346,9 @@ namespace CaldeRia.Tests
             string html = client.GetStringAsync(portal.Url + "default.aspx?pageid=not-a-guid").Result;
             Assert.Contains("FormatException", html);
             Assert.Contains("window.location=\"" + portal.Url + "default.aspx?tabname=CaldeRia.News\";},5000", html);
+
+            html = client.GetStringAsync(portal.Url + "Error.aspx?url=" + Uri.EscapeDataString("http://example.org/")).Result;
+            Assert.Contains("window.location=\"\";},5000", html);
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Activa.CoolStorage;
@@ -208,6 +209,13 @@ namespace CaldeRia.Tests
             object item = Activator.CreateInstance(itemType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
                 new object[] { "C:\\app\\Skins\\default\\News\\Admin\\CreateNews.ascx", "C:/app/Skins/default/News", "News" }, null);
             Assert.Equal("News/Admin/CreateNews.ascx", itemType.GetProperty("PortletPath").GetValue(item, null));
+
+            // A registered portlet's path joined with Windows separators still finds the scanned file.
+            IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(itemType));
+            list.Add(item);
+            MethodInfo find = typeof(ConfigPortlets).GetMethod("FindItemInList", BindingFlags.Instance | BindingFlags.NonPublic);
+            Assert.Same(item, find.Invoke(FormatterServices.GetUninitializedObject(typeof(ConfigPortlets)),
+                new object[] { list, "C:\\app\\Skins\\default\\News\\Admin\\CreateNews.ascx" }));
         }
 
         [Fact]

@@ -17,6 +17,7 @@ namespace CaldeRia.WebApplication.Modules.Core
             // Only the click handlers are wired here. The view is chosen later, in OnPreRender.
             this.btnLogin.Click+=new EventHandler(ButtonLogin_Click);
             this.lnkLoginOff.Click+=new EventHandler(LinkButtonLoginOff_Click);
+            base.OnInit(e);
         }
         /// <summary>
         /// 登出

@@ -139,7 +139,7 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
 		{
 			foreach (PortletItem pi in list)
 			{
-				if (pi.FullName.Equals(fullname, StringComparison.OrdinalIgnoreCase))
+				if (pi.FullName.Equals(fullname.Replace("\\", "/"), StringComparison.OrdinalIgnoreCase))
 				{
 					return pi;
 				}

@@ -24,6 +24,7 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
       {
           this.Load += new EventHandler(NoteManager_Load);
           gvNotes.RowCommand += new GridViewCommandEventHandler(GridViewNotes_RowCommand);
+          gvNotes.RowDeleting += new GridViewDeleteEventHandler(GridViewNotes_RowDeleting);
 
           base.OnInit(e);
       }
@@ -43,6 +44,11 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
 
           // Rebinds after every command so a deleted note leaves the grid at once.
           BindNotes();
+      }
+
+      private void GridViewNotes_RowDeleting(Object sender, GridViewDeleteEventArgs e)
+      {
+          // The note is deleted by the row command; this handles the grid's own delete event.
       }
 
       private void DeleteNote(Object noteid)

@@ -151,9 +151,9 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
 
                 check.Text = action.Description;
 
-                // This int shift has the same 32-bit limit as the save path, so both sides agree
-                // on bit positions.
-                Int64 permissionFlag = (1 << action.Position);
+                // A 64-bit shift, as ValidatePermission uses; below 32 it gives the same bit as the
+                // save path.
+                Int64 permissionFlag = (1L << action.Position);
 
                 Boolean hasPermission = ((roleResoucePermission & permissionFlag) == permissionFlag);
 

@@ -73,6 +73,11 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
                     descriptionTextBox.Text = role.Description;
                     break;
                 case "DeleteRole":
+                    // Deleting the role being edited takes the form out of edit mode.
+                    if (id == roleidHiddenField.Value)
+                    {
+                        CancelButton_Click(sender, e);
+                    }
                     role.Delete();
                     BindRoles();
 
