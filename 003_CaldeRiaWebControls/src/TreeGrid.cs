@@ -558,7 +558,8 @@ namespace CaldeRia.WebControls
             TreeGridChildTable child = new TreeGridChildTable(String.IsNullOrEmpty(ID) ? null : this.ClientID);
             Controls.Add(child);
 
-            CreateTableRows(child.Rows, RootNodeItem, databound, 0);
+            int index = 0;
+            CreateTableRows(child.Rows, RootNodeItem, databound, ref index);
 
             if (databound)
             {
@@ -567,9 +568,10 @@ namespace CaldeRia.WebControls
         }
 
         /// <summary>
-        /// Pre-order walk: the parent's row is added before its children's rows, in the same table.
+        /// Pre-order walk: the parent's row is added before its children's rows, in the same table;
+        /// the index runs on through the children, so each row has its own.
         /// </summary>
-        private void CreateTableRows(TableRowCollection rows, TreeNodeItem nodeItem, bool databound, int index)
+        private void CreateTableRows(TableRowCollection rows, TreeNodeItem nodeItem, bool databound, ref int index)
         {
             foreach (TreeNodeItem itemNode in nodeItem.NodeItems)
             {
@@ -586,7 +588,7 @@ namespace CaldeRia.WebControls
                 if (itemNode.HasNodeItems)
                 {
                     row.HasChildRows = true;
-                    CreateTableRows(rows, itemNode, databound, index);
+                    CreateTableRows(rows, itemNode, databound, ref index);
                 }
             }
         }

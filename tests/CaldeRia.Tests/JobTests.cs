@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text.RegularExpressions;
@@ -299,8 +300,11 @@ namespace CaldeRia.Tests
             guest.Get("default.aspx?tabname=Admin.Layouts");
             Assert.EndsWith("/CaldeRia_Core_Login.portlet.aspx", guest.Location.AbsolutePath);
 
+            portal.Query("INSERT INTO T_Resources VALUES ('80000000-0000-0000-0000-0000000000c0', '', '80000000-0000-0000-0000-000000000000', 'Child', '', 'page')");
             Browser browser = Admin(portal);
             browser.Get("CaldeRia_Core_Admin_PermissionManager.portlet.aspx?roleid=" + Guest);
+            string[] rowIndexes = Regex.Matches(browser.Html, "_resourceType_(\\d+)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(rowIndexes.Length, rowIndexes.Distinct().Count());
             browser.Tick(new[] { browser.Box("View", "80000000-0000-0000-0000-000000000013") }, "btnUpdateAll", "Update all");
             Assert.Equal("1", portal.Query("SELECT Permission FROM T_RoleResource WHERE RoleID = '" + Guest + "' AND ResourceID = '80000000-0000-0000-0000-000000000013'"));
 
