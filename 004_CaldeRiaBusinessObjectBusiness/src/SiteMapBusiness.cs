@@ -10,10 +10,9 @@ namespace CaldeRia.Business.ObjectBusiness
         private SiteMapBusiness() { }
 
         /// <summary>
-        /// Instance method, yet the constructor is private, so callers outside this class cannot
-        /// reach it.
+        /// Static, as the constructor is private.
         /// </summary>
-        public void InsertSiteMap(string nodeKey, string parentNodeKey, string title, string description, string url)
+        public static void InsertSiteMap(string nodeKey, string parentNodeKey, string title, string description, string url)
         {
             SiteMapObject siteMapObj = CSObject<SiteMapObject>.ReadFirst("Url=@Url", "@Url", url);
 
