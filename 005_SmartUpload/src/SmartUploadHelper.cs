@@ -22,9 +22,8 @@ namespace SmartUpload
             // Headers come straight from the worker request, as sent by the client.
             string contentTypeStr = workRequest.GetKnownRequestHeader(HttpWorkerRequest.HeaderContentType);
 
-            // Convert.ToInt32 returns 0 for a null header and throws on non-numeric text or values
-            // above int.MaxValue.
-            int contentLen= Convert.ToInt32(workRequest.GetKnownRequestHeader(HttpWorkerRequest.HeaderContentLength ));
+            // Convert.ToInt64 returns 0 for a null header and throws on non-numeric text.
+            long contentLen= Convert.ToInt64(workRequest.GetKnownRequestHeader(HttpWorkerRequest.HeaderContentLength ));
 
            
         }
