@@ -111,6 +111,7 @@ namespace CaldeRia.Tests
 
             browser.Post(Join(form, "txtUserName", "reader"));
             Assert.Contains("Welcome to CaldeRia!reader", browser.Html);
+            Assert.NotEqual("secret", portal.Query("SELECT Password FROM T_Users WHERE UserName = 'reader'"));
             Assert.Equal("10000000-0000-0000-0000-000000000003", portal.Query(
                 "SELECT RoleID FROM T_UserInRole JOIN T_Users USING (UserID) WHERE UserName = 'reader'"));
         }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using CaldeRia.Core.ObjectEntity;
 using Activa.CoolStorage;
 using System;
+using System.Security.Cryptography;
 
 namespace CaldeRia.Core.Authentication
 {
@@ -34,7 +35,7 @@ namespace CaldeRia.Core.Authentication
             UserObject user = UserObject.ReadFirst("UserName=@UserName", "@UserName", userName);
             if (user == null)
                 return false;
-            else if (!user.Password.Equals(password))
+            else if (!user.Password.Equals(HashPassword(password, user.Password.Split(':')[0])))
                 return false;
             else
             {
@@ -47,6 +48,28 @@ namespace CaldeRia.Core.Authentication
                 }
 
                 return true;
+            }
+        }
+
+        /// <summary>
+        /// The stored form of a password: a new random salt and the salted PBKDF2 hash, as
+        /// "salt:hash" in Base64.
+        /// </summary>
+        public static string HashPassword(string password)
+        {
+            byte[] salt = new byte[16];
+            using (RandomNumberGenerator random = RandomNumberGenerator.Create())
+            {
+                random.GetBytes(salt);
+            }
+            return HashPassword(password, Convert.ToBase64String(salt));
+        }
+
+        private static string HashPassword(string password, string salt)
+        {
+            using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(password, Convert.FromBase64String(salt), 10000, HashAlgorithmName.SHA256))
+            {
+                return salt + ":" + Convert.ToBase64String(pbkdf2.GetBytes(32));
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using Activa.CoolStorage;
 using CaldeRia.Core.ObjectEntity;
+using CaldeRia.Core.Authentication;
 
 namespace CaldeRia.Core.ObjectBusiness
 {
@@ -26,7 +27,7 @@ namespace CaldeRia.Core.ObjectBusiness
             user.UserID = Guid.NewGuid();
             user.UserName = userName;
             user.LoweredUserName = loweredUserName;
-            user.Password = password;
+            user.Password = CaldeRiaAuthenticationManager.HashPassword(password);
             user.Email = email;
             user.PasswordQuestion = question;
             user.PasswordAnswer = answer;

@@ -5,7 +5,9 @@ INSERT INTO T_Roles VALUES
  ('10000000-0000-0000-0000-000000000001', 'Guest', 'Visitors who are not logged in'),
  ('10000000-0000-0000-0000-000000000002', 'Administrators', 'Site administrators'),
  ('10000000-0000-0000-0000-000000000003', 'Users', 'Registered users');
-INSERT INTO T_Users VALUES ('20000000-0000-0000-0000-000000000001', 'admin', 'admin', 'admin', 'admin', 'admin',
+-- The administrator admin, password admin, stored as "salt:hash" (CaldeRiaAuthenticationManager.HashPassword).
+INSERT INTO T_Users VALUES ('20000000-0000-0000-0000-000000000001', 'admin', 'admin',
+ 'l1a4kIn2NNhbt/mA0BCQEg==:vgr7eEC4IMoMTInw3D+/8dPDzD5+tVIZipOBes1IIJs=', 'admin', 'admin',
  'admin@localhost', '2024-01-01 00:00:00', '2024-01-01 00:00:00', 0, '');
 INSERT INTO T_UserInRole VALUES ('10000000-0000-0000-0000-000000000002', '20000000-0000-0000-0000-000000000001');
 
