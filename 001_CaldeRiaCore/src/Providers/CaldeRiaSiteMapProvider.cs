@@ -15,6 +15,8 @@ namespace CaldeRia.Core.Providers
         // This SiteMapProvider works with objects of type SiteMapNode
         private SiteMapNode rootNode = null;
         private bool initialized = false;
+        // Set once the tree under rootNode is complete; only then is it returned outside the lock.
+        private volatile bool built = false;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="CaldeRiaSiteMapProvider"/> class.
@@ -89,6 +91,7 @@ namespace CaldeRia.Core.Providers
             {
                 // Reset all containers/flags
                 rootNode = null;
+                built = false;
                 base.Clear();
             }
         }
@@ -100,7 +103,7 @@ namespace CaldeRia.Core.Providers
         public override SiteMapNode BuildSiteMap()
         {
             // Check to see if the site map is valid
-            if ((rootNode != null) && this.IsInitialized)
+            if ((rootNode != null) && built && this.IsInitialized)
             {
                 // It is valid, return it
                 return rootNode;
@@ -110,6 +113,11 @@ namespace CaldeRia.Core.Providers
                 // Make sure access is synchronized
                 lock (this)
                 {
+                    // The building request comes back here through AddNode, and a request that
+                    // waited finds the tree built: both take it as it is.
+                    if (rootNode != null)
+                        return rootNode;
+
                     // Reset the current values
                     Clear();
 
@@ -125,6 +133,7 @@ namespace CaldeRia.Core.Providers
                                            "ROOT",
                                            string.Empty);
                         this.BuildSiteMapInternal(rootNode, string.Empty);
+                        built = true;
                     }
                     return rootNode;
                 } // lock
