@@ -23,6 +23,7 @@ namespace CaldeRia.Core.UI
         private PageObject pageObject;
         private List<Control> userControlsInPage;
         private HybridDictionary containerCssDictionary;
+        private List<Control> styleSheetLinks = new List<Control>();
         private IDictionary settingDictionary;
 
         /// <summary>
@@ -178,6 +179,7 @@ namespace CaldeRia.Core.UI
                 link.Attributes.Add("rel", "stylesheet");
                 link.Href = sheetpath;
                 Page.Header.Controls.Add(link);
+                styleSheetLinks.Add(link);
             }
 
             //Add the container's css file.
@@ -190,6 +192,7 @@ namespace CaldeRia.Core.UI
                     link.Attributes.Add("type", "text/css");
                     link.Attributes.Add("rel", "stylesheet");
                     Page.Header.Controls.Add(link);
+                    styleSheetLinks.Add(link);
                 }
             }
         }
@@ -571,6 +574,13 @@ namespace CaldeRia.Core.UI
         {
             this._NameIndex = 0;
             UserControlsInPage.Clear();
+            // The stylesheet links of the last build are taken out; the rebuild links them anew.
+            foreach (Control link in styleSheetLinks)
+            {
+                Page.Header.Controls.Remove(link);
+            }
+            styleSheetLinks.Clear();
+            containerCssDictionary = null;
             PageObject = CSObject<PageObject, Guid>.Read(PageObject.PageID);
             Container.Controls.Clear();
             InitializePage();
