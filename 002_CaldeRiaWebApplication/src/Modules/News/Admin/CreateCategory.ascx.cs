@@ -29,8 +29,8 @@ namespace CaldeRia.WebApplication.Modules.News.Admin
 
         void ButtonCreate_Click(object sender, EventArgs e)
         {
-            // Any failure, including a malformed "categoryid", is swallowed, and the page gives no
-            // sign that the save did not happen.
+            // Any failure, such as a malformed or stale "categoryid", goes on to the page's error
+            // handling, so a save that did not happen is not shown as done.
             try
             {
                 string categoryId = Request.QueryString["categoryid"];
@@ -49,6 +49,7 @@ namespace CaldeRia.WebApplication.Modules.News.Admin
             }
             catch 
             {
+                throw;
             }
         }
 
