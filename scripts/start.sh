@@ -2,7 +2,7 @@
 # Builds the solution and serves the portal on http://127.0.0.1:$PORT/ (fastcgi-mono-server4 behind nginx).
 # PORT (default 8080), WEBROOT (default the repo's web root), NOBUILD=1 skips the build.
 REPO=$(cd "$(dirname "$0")/.." && pwd)
-SRC="$REPO/002_CaldeRiaWebApplication/src"
+SRC="$REPO/CaldeRia.WebApplication/src"
 PORT=${PORT:-8080}
 WEBROOT=$(cd "${WEBROOT:-$SRC}" && pwd) || exit 1
 FCGI_PORT=$((PORT + 1000))

@@ -16,7 +16,7 @@ namespace CaldeRia.Tests
     {
         public static readonly string RepositoryRoot = FindRepositoryRoot();
 
-        public static readonly string WebRoot = Path.Combine(RepositoryRoot, "002_CaldeRiaWebApplication", "src");
+        public static readonly string WebRoot = Path.Combine(RepositoryRoot, "CaldeRia.WebApplication", "src");
 
         public Database()
         {
