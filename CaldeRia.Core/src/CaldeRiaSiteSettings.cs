@@ -116,7 +116,7 @@ namespace CaldeRia.Core
 
         private static CaldeRiaSiteSetting current;
 
-        private static readonly object helpobject = new object();
+        private static readonly object syncRoot = new object();
 
         /// <summary>
         /// Lazily builds the shared settings from every stored row; the lock keeps two first
@@ -126,7 +126,7 @@ namespace CaldeRia.Core
         {
             get
             {
-                lock (helpobject)
+                lock (syncRoot)
                 {
                     if (current == null)
                     {
@@ -156,7 +156,7 @@ namespace CaldeRia.Core
         {
             // Clears the shared instance under the lock; the next read of Current reloads from the
             // database.
-            lock (helpobject)
+            lock (syncRoot)
             {
                 current = null;
             }

@@ -8,7 +8,7 @@ namespace CaldeRia.Core
 {
     public sealed class PortletTemplateCache : IRefreshable
     {
-        private static PortletTemplateCache bag;
+        private static PortletTemplateCache instance;
         private static readonly object syncRoot = new object();
         private HybridDictionary dict;
         public static PortletTemplateCache Instance
@@ -17,11 +17,11 @@ namespace CaldeRia.Core
             {
                 lock (syncRoot)
                 {
-                    if (bag == null)
+                    if (instance == null)
                     {
-                        bag = new PortletTemplateCache();
+                        instance = new PortletTemplateCache();
                     }
-                    return bag;
+                    return instance;
                 }
             }
         }
@@ -67,7 +67,7 @@ namespace CaldeRia.Core
         {
             lock (syncRoot)
             {
-                bag = null;
+                instance = null;
             }
         }
     }

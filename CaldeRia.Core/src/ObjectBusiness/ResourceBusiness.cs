@@ -5,7 +5,7 @@ using Activa.CoolStorage;
 namespace CaldeRia.Core.ObjectBusiness
 {
     /// <summary>
-    /// ST559 - 新建资源的方法
+    /// 新建资源的方法
     /// </summary>
     public sealed class ResourceBusiness
     {
@@ -18,7 +18,7 @@ namespace CaldeRia.Core.ObjectBusiness
         }
 
         /// <summary>
-        /// ST559 - 新建资源的方法
+        /// 新建资源的方法
         /// </summary>
         /// <param name="innerResourceID"></param>
         /// <param name="parentResourceID"></param>

@@ -47,13 +47,8 @@ namespace CaldeRia.Core.Providers
         {
             get
             {
-
                 // Do they want a site map - return it
-                SiteMapNode OurRootNode = null;
-
-                OurRootNode = BuildSiteMap();
-
-                return OurRootNode;
+                return BuildSiteMap();
             }
         }
 
@@ -148,8 +143,7 @@ namespace CaldeRia.Core.Providers
 
             foreach (SiteMapObject sitemap in sitemapList)
             {
-                SiteMapNode current;
-                current = new SiteMapNode(this, sitemap.NodeKey, sitemap.Url, sitemap.Title, sitemap.Description);
+                SiteMapNode current = new SiteMapNode(this, sitemap.NodeKey, sitemap.Url, sitemap.Title, sitemap.Description);
                 this.AddNode(current, root);
 
                 this.BuildSiteMapInternal(current, sitemap.NodeKey);

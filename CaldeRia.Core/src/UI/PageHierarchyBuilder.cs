@@ -227,8 +227,8 @@ namespace CaldeRia.Core.UI
         private void CreatePageControlHierarchy()
         {
             // The layout markup is parsed as text by ParseControl.
-            string layoutPath = PageObject.LayoutObject.LayouTemplate;
-            Control layoutControl = ParseLayoutTemplate(Page, layoutPath);
+            string layoutTemplate = PageObject.LayoutObject.LayouTemplate;
+            Control layoutControl = ParseLayoutTemplate(Page, layoutTemplate);
             // Pane names are the top-level controls of the layout, later offered by the edit
             // menus.
             List<string> paneNames = GeneratePaneNameList(layoutControl);
@@ -315,8 +315,8 @@ namespace CaldeRia.Core.UI
                     {
                         // Within a container the menu goes at the top of the "Portlet" pane, next
                         // to the portlet.
-                        Control Panel = portletControl.FindControl("Portlet");
-                        Panel.Controls.AddAt(0, editMenu);
+                        Control panel = portletControl.FindControl("Portlet");
+                        panel.Controls.AddAt(0, editMenu);
                     }
                     else
                     {
@@ -379,14 +379,14 @@ namespace CaldeRia.Core.UI
         {
 
             string path = portlet.PortletPath;
-            string containerPath = BuildControlPath(path);
+            string controlPath = BuildControlPath(path);
 
             // Keeps only the directory in front of the portlet path, so "~\Skins\blue\" for
             // "~\Skins\blue\mod.ascx" and "mod.ascx"; CaldeRiaUserControl reads it while the
             // control is built.
-            TempAppRelativeTemplateSourceDirectory = containerPath.Substring(0, containerPath.Length - path.Length);
+            TempAppRelativeTemplateSourceDirectory = controlPath.Substring(0, controlPath.Length - path.Length);
 
-            Control portletControl = Page.LoadControl(containerPath);
+            Control portletControl = Page.LoadControl(controlPath);
             if (portletControl is System.Web.UI.PartialCachingControl)
             {
                 // An output-cached portlet comes back wrapped; the inner control is unwrapped when
@@ -467,8 +467,8 @@ namespace CaldeRia.Core.UI
             }
 
             // The container template must have a "Portlet" control to hold the portlet.
-            Control PortletPane = container.FindControl("Portlet");
-            PortletPane.Controls.Add(control);
+            Control portletPane = container.FindControl("Portlet");
+            portletPane.Controls.Add(control);
 
             ((Portlet)control).PortletContainer = (PortletContainer)container;
 
@@ -477,11 +477,7 @@ namespace CaldeRia.Core.UI
 
         private string GetCSSFilePath(string templateFilePath)
         {
-            string containerPath = string.Empty;
-            {
-                containerPath = templateFilePath + ".css";
-            }
-            return containerPath;
+            return templateFilePath + ".css";
         }
 
         /// <summary>
@@ -490,8 +486,7 @@ namespace CaldeRia.Core.UI
         /// </summary>
         private string BuildContainerPath(string path)
         {
-            string resultpath;
-            resultpath = FileUtilityService.Combine("~\\Skins", this.SkinName, "Container", path);
+            string resultpath = FileUtilityService.Combine("~\\Skins", this.SkinName, "Container", path);
             string syspath = Page.Server.MapPath(resultpath);
             if (!FileUtilityService.TestFileExists(syspath))
             {
@@ -512,8 +507,7 @@ namespace CaldeRia.Core.UI
         /// </summary>
         private string BuildControlPath(string path)
         {
-            string resultpath;
-            resultpath = FileUtilityService.Combine("~\\Skins", this.SkinName, path);
+            string resultpath = FileUtilityService.Combine("~\\Skins", this.SkinName, path);
             string syspath = Page.Server.MapPath(resultpath);
             if (!FileUtilityService.TestFileExists(syspath))
             {
