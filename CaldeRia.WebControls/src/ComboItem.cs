@@ -11,7 +11,7 @@ namespace CaldeRia.WebControls {
         public ComboItem() : this(string.Empty) {}
         public ComboItem(string text) : this(text, false) {}
 
-        private bool _IsTrackingViewState = false;
+        private bool _isTrackingViewState = false;
         private bool _selected = false;
         private string _text = string.Empty;
         private string _value = string.Empty;
@@ -43,12 +43,12 @@ namespace CaldeRia.WebControls {
         }
 
         void IStateManager.TrackViewState() {
-            _IsTrackingViewState = true;
+            _isTrackingViewState = true;
         }
 
         [Browsable(false)]
         bool IStateManager.IsTrackingViewState {
-            get { return _IsTrackingViewState; }
+            get { return _isTrackingViewState; }
         }
 
         /// <summary>
@@ -62,10 +62,10 @@ namespace CaldeRia.WebControls {
         void IStateManager.LoadViewState(object state) {
             // Null or any other state type leaves the item unchanged.
             if ((state != null) && state is Triplet) {
-                Triplet layout = (Triplet) state;
-                _text = (string) layout.First;
-                _selected = (bool) layout.Second;
-                _value = (string) layout.Third;
+                Triplet triplet = (Triplet) state;
+                _text = (string) triplet.First;
+                _selected = (bool) triplet.Second;
+                _value = (string) triplet.Third;
             }
         }
     }

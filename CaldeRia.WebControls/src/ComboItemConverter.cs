@@ -28,7 +28,6 @@ namespace CaldeRia.WebControls
             // the base conversion.
             if ((destinationType == typeof(InstanceDescriptor)) && (value is ComboItem))
             {
-                ComboItem style = (ComboItem)value;
                 ConstructorInfo info = typeof(ComboItem).GetConstructor(new Type[0]);
                 if (info != null) {
                     return(new InstanceDescriptor(info, null, false));

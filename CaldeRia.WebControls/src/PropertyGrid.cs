@@ -18,7 +18,7 @@ namespace CaldeRia.WebControls
     {
         private object _selectedObject;
 
-        public event PropertyGridEventHandler BeforeGenereateObject;
+        public event PropertyGridEventHandler BeforeGenerateObject;
 
         public event PropertyGridCreateItemEventHandler CreatingItem;
 
@@ -31,7 +31,7 @@ namespace CaldeRia.WebControls
                 {
                     EnsureChildControls();
                     _selectedObject = Activator.CreateInstance(SelectedType);
-                    OnBeforeGenereateObject(new PropertyGridEventArgs(_selectedObject));
+                    OnBeforeGenerateObject(new PropertyGridEventArgs(_selectedObject));
                     PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(_selectedObject);
                     foreach (string name in (string[])ViewState["Names"])
                     {
@@ -66,7 +66,7 @@ namespace CaldeRia.WebControls
         public override void DataBind()
         {
             object obj = _selectedObject;
-            OnBeforeGenereateObject(new PropertyGridEventArgs(obj));
+            OnBeforeGenerateObject(new PropertyGridEventArgs(obj));
             Controls.Clear();
             ClearChildViewState();
             ArrayList names = new ArrayList();
@@ -144,11 +144,11 @@ namespace CaldeRia.WebControls
             return editor;
         }
 
-        protected virtual void OnBeforeGenereateObject(PropertyGridEventArgs e)
+        protected virtual void OnBeforeGenerateObject(PropertyGridEventArgs e)
         {
-            if (BeforeGenereateObject != null)
+            if (BeforeGenerateObject != null)
             {
-                BeforeGenereateObject(this, e);
+                BeforeGenerateObject(this, e);
             }
         }
 

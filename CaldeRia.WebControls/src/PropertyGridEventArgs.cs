@@ -34,7 +34,7 @@ namespace CaldeRia.WebControls
             _propertyDescriptor = propertyDescriptor;
         }
 
-        public PropertyDescriptor PropertyDescripor
+        public PropertyDescriptor PropertyDescriptor
         {
             get { return _propertyDescriptor; }
         }

@@ -194,7 +194,7 @@ namespace CaldeRia.WebControls
             }
             set 
             {
-                this.ViewState["ItemIndent"] = (object) value;
+                this.ViewState["ItemIndent"] = value;
             }
         }
 
@@ -223,14 +223,14 @@ namespace CaldeRia.WebControls
             // Needs Page to build the default embedded-resource URL, so the getter throws when the
             // control is not on a page.
             get {
-                object obj1 = this.ViewState["CollapseImageUrl"];
-                if (obj1 == null)
+                object obj = this.ViewState["CollapseImageUrl"];
+                if (obj == null)
                 {
                     return this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "CaldeRia.WebControls.Resource.TreeGrid_Collapse.JPG");
                 }
                 else
                 {
-                    return (string)obj1;
+                    return (string)obj;
                 }
             }
             set {
@@ -241,11 +241,11 @@ namespace CaldeRia.WebControls
         [Bindable(true), Browsable(true), Category("Apperance")]
         public string ExpandImageUrl {
             get {
-                object obj1 = this.ViewState["ExpandImageUrl"];
-                if (obj1 == null) {
+                object obj = this.ViewState["ExpandImageUrl"];
+                if (obj == null) {
                     return this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "CaldeRia.WebControls.Resource.TreeGrid_Expand.JPG");
                 } else {
-                    return (string)obj1;
+                    return (string)obj;
                 }
             }
             set {

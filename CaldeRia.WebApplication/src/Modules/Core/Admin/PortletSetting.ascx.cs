@@ -27,7 +27,7 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
         {
             this.Load += new EventHandler(PortletSetting_Load);
             btnSaveSetting.Click += new EventHandler(ButtonSaveSetting_Click);
-            propertyGrid1.BeforeGenereateObject += new PropertyGridEventHandler(SettingGrid_BeforeGenereateObject);
+            propertyGrid1.BeforeGenerateObject += new PropertyGridEventHandler(SettingGrid_BeforeGenerateObject);
             propertyGrid1.CreatingItem += new PropertyGridCreateItemEventHandler(SettingGrid_CreatingItem);
 
             base.OnInit(e);
@@ -37,14 +37,14 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
         {
             // Only properties marked with PortletSettingAttribute are shown in the grid; all
             // others are cancelled.
-            Attribute att = e.PropertyDescripor.Attributes[typeof(PortletSettingAttribute)];
+            Attribute att = e.PropertyDescriptor.Attributes[typeof(PortletSettingAttribute)];
             if(att == null)
             {
                 e.Cancel = true;
             }
         }
 
-        void SettingGrid_BeforeGenereateObject(object sender, PropertyGridEventArgs e)
+        void SettingGrid_BeforeGenerateObject(object sender, PropertyGridEventArgs e)
         {
             IPortletSettingManager manager = e.SelectedObject as IPortletSettingManager;
             if (manager != null)
