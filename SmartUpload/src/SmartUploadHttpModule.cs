@@ -2,8 +2,6 @@ using System;
 using System.Web;
 
 namespace SmartUpload{
-	using System;
-
 	/// <summary>
 	/// Hooks the pipeline so multipart uploads with a body are handed to SmartUploadHelper before
 	/// any handler runs.

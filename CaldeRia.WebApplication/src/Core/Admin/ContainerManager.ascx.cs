@@ -159,12 +159,12 @@ namespace CaldeRia.WebApplication.Core.Admin
             notinstalledGridView.DataBind();
         }
 
-        bool FindTemplate(CSList<PortletTemplateObject> list, string p)
+        bool FindTemplate(CSList<PortletTemplateObject> list, string path)
         {
             foreach (PortletTemplateObject obj in list)
             {
                 // Comparison is case-insensitive because file system paths on Windows are.
-                if (obj.TemplateFilePath.Equals(p, StringComparison.OrdinalIgnoreCase))
+                if (obj.TemplateFilePath.Equals(path, StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }

@@ -110,17 +110,17 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
 		/// </summary>
 		private void BindNotInstalledPortlets(ModuleObject module)
 		{
-			string p1 = FileUtilityService.Combine(Request.PhysicalApplicationPath, "Skins\\default");
+			string skinDirectory = FileUtilityService.Combine(Request.PhysicalApplicationPath, "Skins\\default");
 
-			string p2 = FileUtilityService.Combine(p1, module.InstallDirectory);
+			string moduleDirectory = FileUtilityService.Combine(skinDirectory, module.InstallDirectory);
 
-			DirectoryInfo di = new DirectoryInfo(p2);
+			DirectoryInfo di = new DirectoryInfo(moduleDirectory);
 
-			List<PortletItem> notinstalledlist = GetAllPortlets(di, new List<PortletItem>(), p2, module.InstallDirectory);
+			List<PortletItem> notinstalledlist = GetAllPortlets(di, new List<PortletItem>(), moduleDirectory, module.InstallDirectory);
 
 			foreach (PortletObject po in module.Portlets)
 			{
-				string full = FileUtilityService.Combine(p1, po.PortletPath);
+				string full = FileUtilityService.Combine(skinDirectory, po.PortletPath);
 
 				PortletItem item = FindItemInList(notinstalledlist, full);
 
@@ -159,9 +159,9 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
 			{
 				FileInfo fi = fis[i];
 
-				PortletItem name = new PortletItem(fi.FullName, pdir, moduleInstallDirectory);
+				PortletItem item = new PortletItem(fi.FullName, pdir, moduleInstallDirectory);
 
-				list.Add(name);
+				list.Add(item);
 			}
 
 			DirectoryInfo[] dis = di.GetDirectories();
@@ -180,11 +180,11 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
 		/// </summary>
 		class PortletItem
 		{
-			public PortletItem(string fullName, string prePath, string moduleInstallDirecotry)
+			public PortletItem(string fullName, string prePath, string moduleInstallDirectory)
 			{
 				FullName = fullName;
 				this.prePath = prePath;
-				this.moduleInstallDirecotry = moduleInstallDirecotry;
+				this.moduleInstallDirectory = moduleInstallDirectory;
 			}
 
 			private string fullName = string.Empty;
@@ -212,7 +212,7 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
 						// Replaces the scanned root with the install directory, e.g. install
 						// "News", root ".../Skins/default/News", file
 						// ".../Skins/default/News/A/b.ascx" gives "News/A/b.ascx".
-						portletPath = moduleInstallDirecotry + FullName.Substring(prePath.Length);
+						portletPath = moduleInstallDirectory + FullName.Substring(prePath.Length);
 						portletPath = portletPath.Trim('/');
 					}
 					return portletPath;
@@ -221,7 +221,7 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
 
 			private string prePath = string.Empty;
 
-			private string moduleInstallDirecotry = string.Empty;
+			private string moduleInstallDirectory = string.Empty;
 		}
 	}
 }

@@ -127,9 +127,9 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
 		/// </summary>
 		private void BindDirectory()
 		{
-			string pm_dir = Path.Combine(Request.PhysicalApplicationPath, "Modules");
+			string modulesDirectory = Path.Combine(Request.PhysicalApplicationPath, "Modules");
 
-			DirectoryInfo di = new DirectoryInfo(pm_dir);
+			DirectoryInfo di = new DirectoryInfo(modulesDirectory);
 
 			dpdDirectory.DataSource = di.GetDirectories();
 

@@ -59,14 +59,14 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
 			AddNavigation(pc.GetType());
 
 			//为需要认证的Portlet建立对应的资源
-			CreatePorletResource(pagePortlet.PagePortletID, portlet, pc);
+			CreatePortletResource(pagePortlet.PagePortletID, portlet, pc);
 		}
 
 		/// <summary>
 		/// Creates a "portlet" resource keyed by the placement ID, and only for controls that are
 		/// Portlets requiring authentication.
 		/// </summary>
-		private void CreatePorletResource(Guid id, PortletObject portletObject, Control portletControl)
+		private void CreatePortletResource(Guid id, PortletObject portletObject, Control portletControl)
 		{
 			Portlet p = portletControl as Portlet;
 

@@ -55,7 +55,7 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
         {
             base.OnInit(e);
 
-            this.Load += new EventHandler(Portlet_Load);
+            this.Load += new EventHandler(PermissionManager_Load);
             treeGrid.RowCreated += new TreeGridEventHandler(TreeGrid_RowCreated);
 
             btnUpdateAll.Click += new EventHandler(ButtonUpdateAll_Click);
@@ -135,7 +135,7 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
             Control container = e.Row.FindControl("permissionPanel");
             
             //Now display permission
-            Int64 roleResoucePermission = RoleResourceBusiness.GetRolePermission(RoleID, new Guid(resourceID));
+            Int64 roleResourcePermission = RoleResourceBusiness.GetRolePermission(RoleID, new Guid(resourceID));
 
 
             Descriptor descriptor = DescriptorService.GetDescriptor(resourceType);
@@ -155,14 +155,14 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
                 // save path.
                 Int64 permissionFlag = (1L << action.Position);
 
-                Boolean hasPermission = ((roleResoucePermission & permissionFlag) == permissionFlag);
+                Boolean hasPermission = ((roleResourcePermission & permissionFlag) == permissionFlag);
 
                 check.Checked = hasPermission;
             }
 
         }
 
-        private void Portlet_Load(Object sender, EventArgs e)
+        private void PermissionManager_Load(Object sender, EventArgs e)
         {
             String queryString = Request.QueryString["roleid"];
 

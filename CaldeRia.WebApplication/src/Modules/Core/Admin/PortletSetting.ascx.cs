@@ -72,13 +72,13 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
             // saved; it must be a valid Guid.
             string guid = Request.QueryString["pageportletid"];
             Guid id = new Guid(guid);
-            PagePortletObject portle = CSObject<PagePortletObject, Guid>.Read(id);
-            Control control = page.Builder.LoadPortletControl(portle.PortletObject);
+            PagePortletObject pagePortlet = CSObject<PagePortletObject, Guid>.Read(id);
+            Control control = page.Builder.LoadPortletControl(pagePortlet.PortletObject);
             // All widget settings of a page live in one dictionary keyed by placement ID; only
             // this entry is replaced, then the whole dictionary is serialized back onto the page.
-            IDictionary dictionary = page.Builder.LoadSettings(portle.PageObject.PageSetting);
+            IDictionary dictionary = page.Builder.LoadSettings(pagePortlet.PageObject.PageSetting);
             dictionary[id] = manager.SaveSetting();
-            PageObject pageObject = portle.PageObject;
+            PageObject pageObject = pagePortlet.PageObject;
             // ObjectStateFormatter is the view state serializer, so the stored setting must be
             // view-state serializable.
             System.Web.UI.ObjectStateFormatter formatter = new ObjectStateFormatter();

@@ -59,12 +59,12 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
                 }
             }
 
-            PrivateNavigate();
+            NavigateToUserManager();
         }
 
         private void CancelButton_Click(object sender, EventArgs e)
         {
-            PrivateNavigate();
+            NavigateToUserManager();
         }
 
         #region Internal Methods
@@ -132,7 +132,7 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
             rolesCheckBoxList.DataBind();
         }
 
-        private void PrivateNavigate()
+        private void NavigateToUserManager()
         {
             Response.Redirect("~/CaldeRia_Core_Admin_UserManager.portlet.aspx");
         }

@@ -63,10 +63,10 @@ namespace CaldeRia.WebApplication.Modules.Core.Admin
                 // Children are re-pointed before the node's own key changes, because they are
                 // found by the old key; doing it after would find none and leave them orphaned
                 // under a key that no longer exists.
-                string key1 = obj.NodeKey;
+                string oldKey = obj.NodeKey;
                 // Only direct children are re-pointed; grandchildren keep pointing at their own
                 // parent, whose key is unchanged.
-                CSList<SiteMapObject> children = CSObject<SiteMapObject, string>.List("ParentNodeKey=@ParentNodeKey", "@ParentNodeKey", key1);
+                CSList<SiteMapObject> children = CSObject<SiteMapObject, string>.List("ParentNodeKey=@ParentNodeKey", "@ParentNodeKey", oldKey);
                 foreach (SiteMapObject child in children)
                 {
                     child.ParentNodeKey = txtNodeKey.Text;

@@ -31,26 +31,19 @@ namespace CaldeRia.WebApplication.Modules.News.Admin
         {
             // Any failure, such as a malformed or stale "categoryid", goes on to the page's error
             // handling, so a save that did not happen is not shown as done.
-            try
+            string categoryId = Request.QueryString["categoryid"];
+            NewsCategoryObject obj;
+            if (string.IsNullOrEmpty(categoryId))
             {
-                string categoryId = Request.QueryString["categoryid"];
-                NewsCategoryObject obj;
-                if (string.IsNullOrEmpty(categoryId))
-                {
-                    obj = CSObject<NewsCategoryObject>.New();
-                    obj.CategoryID = Guid.NewGuid();
-                }
-                else
-                {
-                    obj = CSObject<NewsCategoryObject, Guid>.Read(new Guid(categoryId));
-                }
-                obj.CategoryName = this.txtCategoryName.Text;
-                obj.Save();
+                obj = CSObject<NewsCategoryObject>.New();
+                obj.CategoryID = Guid.NewGuid();
             }
-            catch 
+            else
             {
-                throw;
+                obj = CSObject<NewsCategoryObject, Guid>.Read(new Guid(categoryId));
             }
+            obj.CategoryName = this.txtCategoryName.Text;
+            obj.Save();
         }
 
         void CreateCategory_Load(object sender, EventArgs e)
@@ -72,11 +65,11 @@ namespace CaldeRia.WebApplication.Modules.News.Admin
             try
             {
                 string id                 = Request.QueryString["categoryid"];
-                NewsCategoryObject cate   = CSObject<NewsCategoryObject, Guid>.Read(new Guid(id));
+                NewsCategoryObject category = CSObject<NewsCategoryObject, Guid>.Read(new Guid(id));
                 // A missing category leaves the name box empty instead of failing.
-                if (cate != null)
+                if (category != null)
                 {
-                    this.txtCategoryName.Text = cate.CategoryName;
+                    this.txtCategoryName.Text = category.CategoryName;
                 }
             }
             catch 
