@@ -140,7 +140,7 @@ namespace CaldeRia.Core
                             settings[setting.RegisterKey] = setting.RegisterValue;
                         }
 
-                        ObjectPersisteService.LoadObject(settings, current);
+                        ObjectPersistService.LoadObject(settings, current);
                     }
 
                     return current;
@@ -169,7 +169,7 @@ namespace CaldeRia.Core
         {
             // Writes one row per key returned by the persist service, inserting keys that have no
             // row yet.
-            Dictionary<string, string> settings = ObjectPersisteService.SaveObject(this);
+            Dictionary<string, string> settings = ObjectPersistService.SaveObject(this);
             foreach (KeyValuePair<string, string> keyValuePair in settings)
             {
                 InsertOrUpdateSiteSetting(keyValuePair.Key,keyValuePair.Value);

@@ -49,9 +49,9 @@ namespace CaldeRia.Core
             context.Response.Cookies.Add(cookie);
         }
 
-        public void Save(double expirs)
+        public void Save(double expires)
         {
-            cookie.Expires = System.DateTime.Now.AddDays(expirs);
+            cookie.Expires = System.DateTime.Now.AddDays(expires);
             context.Response.Cookies.Add(cookie);
         }
     }

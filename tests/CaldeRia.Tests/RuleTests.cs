@@ -56,25 +56,25 @@ namespace CaldeRia.Tests
         }
 
         [Fact]
-        public void PersisteServiceSavesAndLoadsNestedPropertiesAndEscapesNames()
+        public void PersistServiceSavesAndLoadsNestedPropertiesAndEscapesNames()
         {
             Outer outer = new Outer { Name = "site" };
             outer.Child.Size = 3;
-            Dictionary<string, string> saved = ObjectPersisteService.SaveObject(outer);
+            Dictionary<string, string> saved = ObjectPersistService.SaveObject(outer);
             Assert.Equal("site", saved["Name"]);
             Assert.Equal("3", saved["Child\\Size"]);
 
-            Outer loaded = (Outer)ObjectPersisteService.LoadObject(saved, new Outer());
+            Outer loaded = (Outer)ObjectPersistService.LoadObject(saved, new Outer());
             Assert.Equal("site", loaded.Name);
             Assert.Equal(3, loaded.Child.Size);
 
             DataTable table = new DataTable();
             table.Columns.Add("a\\b|c", typeof(string));
             table.Rows.Add("x");
-            saved = ObjectPersisteService.SaveObject(table.DefaultView[0]);
+            saved = ObjectPersistService.SaveObject(table.DefaultView[0]);
             Assert.Equal("x", saved["a*|*b||c"]);
             saved["a*|*b||c"] = "y";
-            ObjectPersisteService.LoadObject(saved, table.DefaultView[0]);
+            ObjectPersistService.LoadObject(saved, table.DefaultView[0]);
             Assert.Equal("y", table.Rows[0][0]);
         }
 

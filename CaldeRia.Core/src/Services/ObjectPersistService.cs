@@ -5,14 +5,14 @@ using System.Text;
 
 namespace CaldeRia.Core.Services
 {
-    public static class ObjectPersisteService
+    public static class ObjectPersistService
     {
         // Methods
-        public static Dictionary<string, string> SaveObject(object persisteObject)
+        public static Dictionary<string, string> SaveObject(object persistObject)
         {
             Dictionary<string, string> objDictionary = new Dictionary<string, string>();
-            PropertyDescriptorCollection props = TypeDescriptor.GetProperties(persisteObject);
-            PersisteObject(props, objDictionary, persisteObject, string.Empty);
+            PropertyDescriptorCollection props = TypeDescriptor.GetProperties(persistObject);
+            PersistObject(props, objDictionary, persistObject, string.Empty);
 
             return objDictionary;
         }
@@ -69,7 +69,7 @@ namespace CaldeRia.Core.Services
             }
         }
 
-        private static void PersisteObject(PropertyDescriptorCollection props, Dictionary<string, string> result, object valueObject, string path)
+        private static void PersistObject(PropertyDescriptorCollection props, Dictionary<string, string> result, object valueObject, string path)
         {
             //sort by name
             props = props.Sort();
@@ -112,7 +112,7 @@ namespace CaldeRia.Core.Services
                 if (value != null && prop.Converter.GetPropertiesSupported())
                 {
                     PropertyDescriptorCollection properties = prop.Converter.GetProperties(value);
-                    PersisteObject(properties, result, value, propFullName);
+                    PersistObject(properties, result, value, propFullName);
                 }
             }
         }
